@@ -82,8 +82,8 @@ namespace UnityEngine
 		public static int width = 480, height = 800, sleepTimeout;
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public enum KeyCode { Escape, Menu }
+	public enum TouchPhase { Began }
+	public enum KeyCode { Escape }
 	public enum ForceMode { Force, Acceleration }
 	public enum RigidbodyConstraints { None, FreezeAll = 126 }
 
