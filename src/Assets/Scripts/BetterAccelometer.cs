@@ -21,7 +21,7 @@ public class BetterAccelometer : MonoBehaviour
 	
 	//acceleration
 	Vector3 zeroAc, curAc;
-	float GetAxisH, GetAxisV, GetAxisU;
+	float axisH, axisV, axisU;
 	Vector3 movement;
 	
 	//gui
@@ -134,10 +134,10 @@ public class BetterAccelometer : MonoBehaviour
 		
 		curAc = Vector3.Lerp(curAc, Input.acceleration - zeroAc, Time.deltaTime / smooth);
 				
-		GetAxisV = Mathf.Clamp(curAc.y * sensV, -20.0f, 20.0f);
-		GetAxisH = Mathf.Clamp(curAc.x * sensH, -20.0f, 20.0f);
+		axisV = Mathf.Clamp(curAc.y * sensV, -20.0f, 20.0f);
+		axisH = Mathf.Clamp(curAc.x * sensH, -20.0f, 20.0f);
 
-		movement = new Vector3(GetAxisH,0,GetAxisV);
+		movement = new Vector3(axisH,0,axisV);
 		
 		for(int i = 0; i < retrievedNumberOfDie; i++)
 		{
@@ -159,8 +159,6 @@ public class BetterAccelometer : MonoBehaviour
 			
 		}
 		
-		Vector3 newPosition = Vector3.zero;
-
 		//find out if we need to change the scene
 		if(Input.GetKeyDown(KeyCode.Escape)){
 			Chartboost.showMoreApps(CBLocation.Default);
